@@ -1,0 +1,8 @@
+namespace Common.Licensing.Models
+{
+    public enum AnalyticsEventsEnum
+    {
+        Startup,
+        Hardware,
+    }
+}
