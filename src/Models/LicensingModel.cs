@@ -123,7 +123,7 @@ namespace Common.Licensing.Models
                 return true;
             }
             
-            return WebTool.IsEmailValid(_userData.Email);
+            return ValidationHelper.IsValidEmail(_userData.Email);
         }
 
         public async Task OnlineCheck()
@@ -216,7 +216,7 @@ namespace Common.Licensing.Models
 
         public async Task<bool> SetFreeLaunchEmail(string email)
         {
-            if (!WebTool.IsEmailValid(email))
+            if (!ValidationHelper.IsValidEmail(email))
             {
                 return false;
             }

@@ -1,6 +1,6 @@
 using Common.Infrastructure.ImageLogics;
 using Common.Infrastructure.Enums;
-using Common.Infrastructure.Helpers;
+using Common.Licensing.Helpers;
 using Common.Licensing.Models;
 using Common.Infrastructure.Tools;
 using Common.Localization;
@@ -47,7 +47,7 @@ namespace Common.Licensing.ViewModels
             }
             // True only when the stored licensing e-mail passes validation; the view uses this to
             // skip the free-launch e-mail screen.
-            IsFirstFreeLaunch = WebTool.IsEmailValid(_licensingModel.Email);
+            IsFirstFreeLaunch = ValidationHelper.IsValidEmail(_licensingModel.Email);
             _settings.Load();
         }
 

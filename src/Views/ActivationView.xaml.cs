@@ -1,5 +1,6 @@
 using System;
 using System.Windows;
+using System.Windows.Input;
 using System.Windows.Media.Animation;
 using Seldaza.UI.Helpers;
 using Common.Licensing.ViewModels;
@@ -38,6 +39,22 @@ namespace Common.Licensing.Views
         private void LoadDataContext()
         {
             DataContext = new ActivationViewModel();
+        }
+
+        /// <summary>
+        /// ShowLogin has just hidden the main window, so this window takes the focus.
+        /// </summary>
+        private void OnLoaded(object sender, RoutedEventArgs e)
+        {
+            Activate();
+        }
+
+        private void OnMouseDown(object sender, MouseButtonEventArgs e)
+        {
+            if (e.ChangedButton == MouseButton.Left)
+            {
+                DragMove();
+            }
         }
 
         private void OnActivate(object sender, RoutedEventArgs e)

@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace Seldaza.UI.Controls
+{
+    public class CustomWindow : Window
+    {
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows.Controls;
+
+namespace Seldaza.UI.Controls
+{
+    public class ResizibleButton : Button
+    {
+    }
+}
