@@ -390,7 +390,7 @@ namespace Common.Licensing.Models
             foreach (var kv in data)
             {
                 md5List.Add(kv.Value);
-                dataList.Add($"{kv.Key}={kv.Value}");
+                dataList.Add($"{kv.Key}={WebUtility.UrlEncode(kv.Value)}");
             }
 
             md5List.Add(_md5HashKey);
@@ -456,7 +456,7 @@ namespace Common.Licensing.Models
             var deviceModel = $"{manufacturer} {model}";
             var processors = GetDevicePropertyList("Win32_Processor", "Name");
             var cpu = Aggregate(processors, ";");
-            var capacity = GetDevicePropertyList("Win32_PhysicalMemory", "Capacity").FirstOrDefault();
+            var capacity = GetDevicePropertyList("Win32_PhysicalMemory", "Capacity").Sum(c => long.Parse(c)).ToString();
             var ram = BytesToGbytes(capacity) + "Gb";
             var videoControllersNames = GetDevicePropertyList("Win32_VideoController", "Name");
             var videoControllersRam = GetDevicePropertyList("Win32_VideoController", "AdapterRAM");
@@ -503,9 +503,16 @@ namespace Common.Licensing.Models
                 new ManagementObjectSearcher("SELECT * FROM " + fromWIN32Class);
             try
             {
-                foreach (ManagementObject mObject in searcher.Get())
+                using (searcher)
+                using (var mObjects = searcher.Get())
                 {
-                    objList.Add(mObject[classItemAdd].ToString().Trim());
+                    foreach (ManagementObject mObject in mObjects)
+                    {
+                        using (mObject)
+                        {
+                            objList.Add(mObject[classItemAdd].ToString().Trim());
+                        }
+                    }
                 }
             }
             catch (Exception)
@@ -612,7 +619,7 @@ namespace Common.Licensing.Models
 
         private string GetCurrentResolution()
         {
-            var current = Screen.PrimaryScreen.WorkingArea.Size;
+            var current = Screen.PrimaryScreen.Bounds.Size;
             return GetResolution(current);
         }
 
