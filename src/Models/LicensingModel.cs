@@ -477,7 +477,7 @@ namespace Common.Licensing.Models
             var gpu = Aggregate(gpus, ";");
 
             var current = GetCurrentResolution();
-            var allResolutions = GeAllResolutions();
+            var allResolutions = GetAllResolutions();
 
             var screenResolutions = Aggregate(allResolutions, ";");
 
@@ -495,12 +495,12 @@ namespace Common.Licensing.Models
             };
         }
 
-        private List<string> GetDevicePropertyList(string fromWIN32Class, string classItemAdd)
+        private List<string> GetDevicePropertyList(string win32ClassName, string propertyName)
         {
             var objList = new List<string>();
 
             ManagementObjectSearcher searcher =
-                new ManagementObjectSearcher("SELECT * FROM " + fromWIN32Class);
+                new ManagementObjectSearcher("SELECT * FROM " + win32ClassName);
             try
             {
                 using (searcher)
@@ -510,7 +510,7 @@ namespace Common.Licensing.Models
                     {
                         using (mObject)
                         {
-                            objList.Add(mObject[classItemAdd].ToString().Trim());
+                            objList.Add(mObject[propertyName].ToString().Trim());
                         }
                     }
                 }
@@ -623,7 +623,7 @@ namespace Common.Licensing.Models
             return GetResolution(current);
         }
 
-        private List<string> GeAllResolutions()
+        private List<string> GetAllResolutions()
         {
             var result = new List<string>();
             foreach (var screen in Screen.AllScreens)
