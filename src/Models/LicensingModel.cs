@@ -221,8 +221,6 @@ namespace Common.Licensing.Models
                 return false;
             }
 
-            string token = EncodingTool.GetToken();
-
             // Analytics code
             var postData = WebTool.GetJsonFromObject(new {email, hardwareId = HardwareTool.GetHardwareId(true)});
             await WebTool.PostRequest(OnlineUri.TrialEmail, postData);
@@ -596,7 +594,7 @@ namespace Common.Licensing.Models
         private async Task<WebRequest> GetHttpWebRequest(string url, string data)
         {
             byte[] dataBytes = Encoding.UTF8.GetBytes(data);
-            HttpWebRequest request = (HttpWebRequest) WebRequest.Create(url);
+            WebRequest request = WebRequest.Create(url);
             request.Method = @"POST";
             request.ContentType = @"application/x-www-form-urlencoded";
             request.ContentLength = dataBytes.Length;
