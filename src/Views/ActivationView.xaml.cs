@@ -17,10 +17,10 @@ namespace Common.Licensing.Views
         /// The same four animation instances are shared by every screen switch, so Completed
         /// handlers are added just before a fade-out and removed once they fire.
         /// </summary>
-        private System.Windows.Media.Animation.DoubleAnimation _fadeInAnimation;
-        private System.Windows.Media.Animation.DoubleAnimation _fadeOutAnimation;
-        private System.Windows.Media.Animation.DoubleAnimation _imageIncrease;
-        private System.Windows.Media.Animation.DoubleAnimation _imageDecrease;
+        private DoubleAnimation _fadeInAnimation;
+        private DoubleAnimation _fadeOutAnimation;
+        private DoubleAnimation _imageIncrease;
+        private DoubleAnimation _imageDecrease;
         public ActivationView()
         {
             InitializeComponent();
